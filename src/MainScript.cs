@@ -65,6 +65,8 @@ public class MainScript : MonoBehaviour {
 
     public static void PlaySpecialPoints(Vector3 pos)
     {
+        if (GetPlaySound())
+            AudioSource.PlayClipAtPoint(mSpecialClip, pos, 1);
     }
         
 

@@ -33,6 +33,15 @@ public class WeaponScript : MonoBehaviour {
 		mFireTime = Time.fixedTime;
 	}
 
+	void OnCollisionEnter (Collision c) {
+		TargetScript target = c.gameObject.GetComponent<TargetScript> ();
+		if (target != null) {
+			target.Hit ();
+			MainScript.PlaySquash (target.transform.position);
+			target.Destroy ();
+		}
+	}
+
 	public void ReturnToSlingShot() {
 		gameObject.active = false;
 	}
