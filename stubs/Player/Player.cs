@@ -99,8 +99,10 @@ public static class Player
             Console.WriteLine(shown.Replace("\n", " | "));
         foreach (GameObject go in EngineLoop.Objects)
         {
-            if (go.active)
-                Console.WriteLine(go.name + (Camera.main == null ? string.Empty : " " + Camera.main.WorldToViewportPoint(go.transform.position)));
+            if (!go.active)
+                continue;
+            Vector3 v = Camera.main == null ? Vector3.zero : Camera.main.WorldToViewportPoint(go.transform.position);
+            Console.WriteLine(go.name + (Camera.main == null ? string.Empty : string.Format(CultureInfo.InvariantCulture, " at {0:F2} {1:F2}", v.x, v.y)));
         }
     }
 }
