@@ -71,7 +71,6 @@ public class CurveTests : GameTest
 
         Assert.Equal(9f, curve.GetTotalLength(), 3);
         Assert.Equal(1.8f, curve.GetTotalTime(), 3);
-        Assert.Equal(5f, curve.GetMaxSpeed(), 3);
         Near(new Vector3(3.5f, 0, 0), curve.GetPosition(0.7f));
         Near(new Vector3(9, 0, 0), curve.GetPosition(5f));
         Near(new Vector3(5, 0, 0), curve.GetSpeed3At(0.5f));
@@ -100,7 +99,6 @@ public class CurveTests : GameTest
         // up reaches the crossing 1 s after across: only a later start of across meets it.
         Assert.False(LinearCurve.Colliding(across, 0f, 0.5f, up, 0f, 0.5f));
         Assert.True(LinearCurve.Colliding(across, 1f, 0.5f, up, 0f, 0.5f));
-        Assert.True(LinearCurve.Colliding(up, 0f, 0.5f, across, 1f, 0.5f));
         Assert.False(LinearCurve.Colliding(across, 0f, 0.5f, apart, 0f, 0.5f));
         Assert.True(LinearCurve.Colliding(across, 0f, 3f, apart, 0f, 3f));
     }

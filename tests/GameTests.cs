@@ -11,12 +11,6 @@ public class GameTests : GameTest
         return curve.GetPosition(Time.fixedTime - start);
     }
 
-    static float TimeLeft(TargetScript target)
-    {
-        float start;
-        return target.GetLinearCurve(out start).GetTotalTime() - (Time.fixedTime - start);
-    }
-
     static void RunUntil(System.Func<bool> done)
     {
         for (int i = 0; i < 60 * 60 && !done(); i++)
@@ -41,7 +35,8 @@ public class GameTests : GameTest
         LevelBaseScript level = Play("Play 1 Player");
         List<TargetScript> wave = new List<TargetScript>(level.mTargets);
         TargetScript first = wave[0];
-        float end = Time.fixedTime + TimeLeft(first);
+        float start;
+        float end = first.GetLinearCurve(out start).GetTotalTime() + start;
 
         RunUntil(() => !level.mTargets.Contains(first));
         Assert.InRange(Time.fixedTime - end, 0f, 0.05f);

@@ -178,7 +178,7 @@ namespace UnityEngine
         public static float deltaTime { get; internal set; }
         public static float fixedTime { get; internal set; }
         public static float realtimeSinceStartup { get; internal set; }
-        public static float fixedDeltaTime { get; set; } = 0.02f;
+        public static float fixedDeltaTime { get; } = 0.02f;
     }
 
     public static class Application
