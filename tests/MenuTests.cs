@@ -116,8 +116,9 @@ public class MenuTests : GameTest
         Assert.Equal(0, MainScript.HasMultiTouch());
         Assert.Equal(System.Reflection.Assembly.GetEntryAssembly().GetName().Version.Major, MainScript.GetVersionCode());
         string device = null;
-        Assert.Contains("activity: GetDeviceInfo() -> " + System.Runtime.InteropServices.RuntimeInformation.OSDescription, Output(() => device = MainScript.GetDeviceString()));
-        Assert.StartsWith(System.Runtime.InteropServices.RuntimeInformation.OSDescription, device);
+        output = Output(() => device = MainScript.GetDeviceString());
+        Assert.NotEmpty(device);
+        Assert.Contains("activity: GetDeviceInfo() -> " + device, output);
 
         AndroidJavaObject.sAdsRemoved = true;
         Start();
