@@ -32,6 +32,9 @@ public class PlayerScript : MonoBehaviour
 
     void Update()
     {
+        if (!Input.GetMouseButtonDown(0) && !Input.GetMouseButtonUp(0))
+            return;
+
         Vector3 mouse = ViewPort2GamePlane(new Vector3(Input.mousePosition.x / Screen.width, Input.mousePosition.y / Screen.height, 0f));
 
         if (Input.GetMouseButtonDown(0))

@@ -63,7 +63,7 @@ public static class Player
             switch (words[0])
             {
                 case "wait":
-                    EngineLoop.Run(Number(rest, 0));
+                    EngineLoop.Run(Numbers(rest)[0]);
                     break;
                 case "click":
                     if (!EngineLoop.Click(rest))
@@ -73,7 +73,8 @@ public static class Player
                     EngineLoop.Type(rest);
                     break;
                 case "drag":
-                    EngineLoop.Drag(new Vector2(Number(rest, 0), Number(rest, 1)), new Vector2(Number(rest, 2), Number(rest, 3)));
+                    float[] p = Numbers(rest);
+                    EngineLoop.Drag(new Vector2(p[0], p[1]), new Vector2(p[2], p[3]));
                     break;
                 default:
                     Console.WriteLine("commands: wait S, click TEXT, type TEXT, drag X1 Y1 X2 Y2");
@@ -83,9 +84,9 @@ public static class Player
         }
     }
 
-    static float Number(string words, int i)
+    static float[] Numbers(string words)
     {
-        return float.Parse(words.Split(' ', StringSplitOptions.RemoveEmptyEntries)[i], CultureInfo.InvariantCulture);
+        return Array.ConvertAll(words.Split(' ', StringSplitOptions.RemoveEmptyEntries), w => float.Parse(w, CultureInfo.InvariantCulture));
     }
 
     /// <summary>
@@ -97,12 +98,18 @@ public static class Player
         Console.WriteLine("--- " + Application.loadedLevelName + " at " + Time.time.ToString("F1", CultureInfo.InvariantCulture) + " s");
         foreach (string shown in GUI.Shown)
             Console.WriteLine(shown.Replace("\n", " | "));
+        Camera camera = Camera.main;
         foreach (GameObject go in EngineLoop.Objects)
         {
             if (!go.active)
                 continue;
-            Vector3 v = Camera.main == null ? Vector3.zero : Camera.main.WorldToViewportPoint(go.transform.position);
-            Console.WriteLine(go.name + (Camera.main == null ? string.Empty : string.Format(CultureInfo.InvariantCulture, " at {0:F2} {1:F2}", v.x, v.y)));
+            if (camera == null)
+            {
+                Console.WriteLine(go.name);
+                continue;
+            }
+            Vector3 v = camera.WorldToViewportPoint(go.transform.position);
+            Console.WriteLine(string.Format(CultureInfo.InvariantCulture, "{0} at {1:F2} {2:F2}", go.name, v.x, v.y));
         }
     }
 }
