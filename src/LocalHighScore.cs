@@ -40,9 +40,9 @@ public class LocalHighScore
         if (mScores.Count < MaxHighScores)
             return true;
 
-        foreach (var s in mScores)
+        for (int i = 0; i < GetSize(); i++)
         {
-            if (s.mScore < score)
+            if (mScores[i].mScore < score)
                 return true;
         }
 

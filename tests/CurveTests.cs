@@ -145,6 +145,8 @@ public class HighScoreTests : GameTest
         LocalHighScore table = new LocalHighScore(MainScript.HighscoreSinglePlayer);
         table.mPlayerName = "Ada";
         table.AddScore(150);
+        // 60 beats only Steve, who is no longer listed.
+        Assert.False(table.IsScoreHighEnough(60));
 
         LocalHighScore read = new LocalHighScore(MainScript.HighscoreSinglePlayer);
         Assert.Equal("Ada", read.mPlayerName);
