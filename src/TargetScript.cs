@@ -206,7 +206,8 @@ public class TargetScript : MonoBehaviour {
 				float target = mLastCollisionTime + endBlendingTime + startBlendingTime;
 				float alpha = 1f / endBlendingTime;
 				speed = GetCurvePosition(target);
-				Vector3 tspeed = mCurve.GetSpeed3At (target);
+				float curvetime = mSpeedMul >= 0 ? target * mSpeedMul : mCurve.GetTotalTime() + target * mSpeedMul;
+				Vector3 tspeed = mCurveMatrix.MultiplyVector (mCurve.GetSpeed3At (curvetime)) * mSpeedMul;
 				SetCubicBezier (alpha, mReturnPosition, mReturnSpeed, speed, tspeed);
 				float param = (GetMyTime() - mLastCollisionTime - startBlendingTime)/endBlendingTime;
 				if (param > 1f) {

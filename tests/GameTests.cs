@@ -120,6 +120,41 @@ public class GameTests : GameTest
     }
 
     [Fact]
+    public void AFasterTurnedFruitKeepsItsCurvesVelocityThroughAContact()
+    {
+        LevelBaseScript level = Play("Play 1 Player");
+        BezierCurve bc = new BezierCurve();
+        bc.AddPoint(new Vector3(-8, 0, 0), new Vector3(5, 0, 0), 2.5f);
+        bc.AddPoint(new Vector3(12, 0, 0), new Vector3(5, 0, 0), 2.5f);
+        bc.Prepare();
+        TargetScript.FruitSetup fs = new TargetScript.FruitSetup();
+        fs.mCurve = new LinearCurve();
+        fs.mCurve.Init(bc, 0.1f);
+        // Twice as fast and turned a quarter: the straight path runs up at 5 a second.
+        fs.mSpeedMul = 2f;
+        fs.SetMatrix(0f, 0f, 90f, 0.5f, 0.5f);
+        GameObject go = new GameObject("Turned");
+        go.AddComponent<Rigidbody>();
+        TargetScript target = go.AddComponent<TargetScript>();
+        target.DoSetup(level, fs);
+        level.mTargets[1].Destroy();
+        level.mTargets[0].Destroy();
+        GameObject rock = new GameObject("Rock");
+        rock.AddComponent<Rigidbody>();
+        rock.transform.position = target.transform.position;
+        EngineLoop.Run(0.05f);
+        Object.Destroy(rock);
+
+        // Blending back from here on, with no jerk where the blend ends 1.8 s after the contact.
+        EngineLoop.Run(0.5f);
+        for (int i = 0; i < 100; i++)
+        {
+            EngineLoop.Frame();
+            Near(new Vector3(0f, 5f, 0f), target.rigidbody.velocity, 0.2f);
+        }
+    }
+
+    [Fact]
     public void VersusPlayersTakeTurnsUntilTheHighestScoreWins()
     {
         LevelBaseScript level = Play("Play 2 Players");
