@@ -74,7 +74,7 @@ public class MainScript : MonoBehaviour {
     {
         if (GetPlaySound())
         {
-            int r = (int)(Random.value * mSquashs.Count);
+            int r = Mathf.Min((int)(Random.value * mSquashs.Count), mSquashs.Count - 1);
             AudioSource.PlayClipAtPoint(mSquashs[r], pos, 1);
         }
     }
