@@ -4,17 +4,6 @@ using Xunit;
 
 public class CurveTests : GameTest
 {
-    static LinearCurve Line(Vector3 from, Vector3 to, float speed)
-    {
-        BezierCurve bc = new BezierCurve();
-        bc.AddPoint(from, (to - from) / 3f, speed);
-        bc.AddPoint(to, (to - from) / 3f, speed);
-        bc.Prepare();
-        LinearCurve curve = new LinearCurve();
-        curve.Init(bc, 0.1f);
-        return curve;
-    }
-
     [Fact]
     public void CubicBezier4RunsFromEndToEndAlongItsDirections()
     {

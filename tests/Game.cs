@@ -37,6 +37,18 @@ public abstract class GameTest
         get { return GameObject.Find("LevelScript").GetComponent<LevelBaseScript>(); }
     }
 
+    /// <summary>A straight curve at one speed.</summary>
+    protected static LinearCurve Line(Vector3 from, Vector3 to, float speed)
+    {
+        BezierCurve bc = new BezierCurve();
+        bc.AddPoint(from, (to - from) / 3f, speed);
+        bc.AddPoint(to, (to - from) / 3f, speed);
+        bc.Prepare();
+        LinearCurve curve = new LinearCurve();
+        curve.Init(bc, 0.1f);
+        return curve;
+    }
+
     protected static string Output(Action action)
     {
         TextWriter console = Console.Out;

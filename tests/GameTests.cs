@@ -123,13 +123,8 @@ public class GameTests : GameTest
     public void AFasterTurnedFruitKeepsItsCurvesVelocityThroughAContact()
     {
         LevelBaseScript level = Play("Play 1 Player");
-        BezierCurve bc = new BezierCurve();
-        bc.AddPoint(new Vector3(-8, 0, 0), new Vector3(5, 0, 0), 2.5f);
-        bc.AddPoint(new Vector3(12, 0, 0), new Vector3(5, 0, 0), 2.5f);
-        bc.Prepare();
         TargetScript.FruitSetup fs = new TargetScript.FruitSetup();
-        fs.mCurve = new LinearCurve();
-        fs.mCurve.Init(bc, 0.1f);
+        fs.mCurve = Line(new Vector3(-8, 0, 0), new Vector3(12, 0, 0), 2.5f);
         // Twice as fast and turned a quarter: the straight path runs up at 5 a second.
         fs.mSpeedMul = 2f;
         fs.SetMatrix(0f, 0f, 90f, 0.5f, 0.5f);
