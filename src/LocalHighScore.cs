@@ -147,7 +147,7 @@ public class LocalHighScore
     public void Store()
     {
 
-        int store_size = Mathf.Min(mScores.Count, 5);
+        int store_size = Mathf.Min(mScores.Count, MaxHighScores);
 
         PlayerPrefs.SetInt("ScoreList_" + mName + "_ScoreID", mScoreID);
         PlayerPrefs.SetInt("ScoreList_" + mName + "_ScoreEntries", store_size);
