@@ -23,7 +23,7 @@ public class LinearCurve {
         float COLLISION_EPSILON = 0.02f;
 
         // This is the inverse of the largest possible closing speed.
-        float maxspeed = 1f / (c1.GetMaxSpeed() + c2.GetMaxSpeed());
+        float inversemaxspeed = 1f / (c1.GetMaxSpeed() + c2.GetMaxSpeed());
         float combined_radius = radius1 + radius2;
 
         float dt = starttime1 - starttime2;
@@ -58,7 +58,7 @@ public class LinearCurve {
             // The gap cannot close faster than the combined maximum speed, so stepping by gap
             // divided by that speed cannot skip a contact. The epsilon keeps the loop moving when
             // the curves are almost touching.
-            float optimalstep = Mathf.Max( distance * maxspeed , COLLISION_EPSILON);
+            float optimalstep = Mathf.Max( distance * inversemaxspeed , COLLISION_EPSILON);
 
                 checkpos += optimalstep ;
 
@@ -93,8 +93,6 @@ public class LinearCurve {
 
 		float distance = 0f;
 		float time = 0f;
-
-		mDirList = new List<Vector3>();
 
 		mTimeList.Add(0);
 		mDistanceList.Add(0);
@@ -162,7 +160,6 @@ public class LinearCurve {
 		int low = 0;
 		// mTimeList and the list searched always have the same length.
 		int high = mTimeList.Count-1;
-		int count = 0; // how many iterations it took to reach result, used for validation only
 		
 		// At or past the end, the result clamps to the last point.
 		if (param >= paramlist[paramlist.Count - 1]) {
@@ -173,7 +170,6 @@ public class LinearCurve {
 		
 		while (low != high)
 		{
-			count++;
 			int split = ((low + high + 1) / 2);
 			
 			if (paramlist[split] <= param) {
