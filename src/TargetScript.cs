@@ -180,15 +180,15 @@ public class TargetScript : MonoBehaviour {
 	}
 
 	void FixedUpdate () {
-		Vector3 speed = Vector3.zero;
-		float endBlendingTime = 1.5f;
+		Vector3 position = Vector3.zero;
+		float blendingDuration = 1.5f;
 		float startBlendingTime = 0.3f;
 		if (mCurve != null) {
 			// Free bounce for 0.3 s after a hit; the state is recorded as the start of the blend.
 			if (GetMyTime () - mLastCollisionTime < startBlendingTime) {
 				mReturnPosition = rigidbody.position;
 				mReturnSpeed = rigidbody.velocity;
-			} else if (GetMyTime () - mLastCollisionTime > startBlendingTime + endBlendingTime) {
+			} else if (GetMyTime () - mLastCollisionTime > startBlendingTime + blendingDuration) {
 				if (GetMyTime () > mCurve.GetTotalTime () / Mathf.Abs (mSpeedMul)) {
 					if (mGroup != null) {
 						mGroup.Missed ();
@@ -196,27 +196,27 @@ public class TargetScript : MonoBehaviour {
 					Destroy ();
 					return;
 				}
-				speed = GetCurvePosition(GetMyTime ());
-				Vector3 rel = speed - rigidbody.position;
+				position = GetCurvePosition(GetMyTime ());
+				Vector3 rel = position - rigidbody.position;
 				// The velocity covers the gap to the curve point in exactly one fixed step.
 				rigidbody.velocity = (rel ) / Time.fixedDeltaTime;
 			} else {
 				// The blend ends on the curve point 1.8 s after the collision, with the curve's
 				// speed there.
-				float target = mLastCollisionTime + endBlendingTime + startBlendingTime;
-				float alpha = 1f / endBlendingTime;
-				speed = GetCurvePosition(target);
+				float target = mLastCollisionTime + blendingDuration + startBlendingTime;
+				float alpha = 1f / blendingDuration;
+				position = GetCurvePosition(target);
 				float curvetime = mSpeedMul >= 0 ? target * mSpeedMul : mCurve.GetTotalTime() + target * mSpeedMul;
 				Vector3 tspeed = mCurveMatrix.MultiplyVector (mCurve.GetSpeed3At (curvetime)) * mSpeedMul;
-				SetCubicBezier (alpha, mReturnPosition, mReturnSpeed, speed, tspeed);
-				float param = (GetMyTime() - mLastCollisionTime - startBlendingTime)/endBlendingTime;
+				SetCubicBezier (alpha, mReturnPosition, mReturnSpeed, position, tspeed);
+				float param = (GetMyTime() - mLastCollisionTime - startBlendingTime)/blendingDuration;
 				if (param > 1f) {
 					param = 1f;
 				}
 				for (int i = 0; i < 3; i++) {
-					speed[i] =  mBezier[i].Evaluate(param);
+					position[i] =  mBezier[i].Evaluate(param);
 				}
-				Vector3 rel = speed - rigidbody.position;
+				Vector3 rel = position - rigidbody.position;
 				rigidbody.velocity = (rel) / Time.fixedDeltaTime;
 			}
 		} else {
